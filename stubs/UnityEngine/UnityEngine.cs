@@ -174,12 +174,15 @@ namespace UnityEngine {
           SphereCollider a = all[i], b = all[j];
           if (!(a.isTrigger || b.isTrigger) || Vector3.Distance (a.transform.position, b.transform.position) > a.radius + b.radius) continue;
           found.Add ((a, b));
-          foreach (var message in touching.Contains ((a, b)) ? new [] { "OnTriggerStay" } : new [] { "OnTriggerEnter", "OnTriggerStay" }) {
-            a.gameObject.Send (message, b);
-            b.gameObject.Send (message, a);
-          }
+          if (!touching.Contains ((a, b))) Tell (a, b, "OnTriggerEnter");
+          Tell (a, b, "OnTriggerStay");
         }
       touching = found;
+    }
+
+    static void Tell (Collider a, Collider b, string message) {
+      a.gameObject.Send (message, b);
+      b.gameObject.Send (message, a);
     }
 
     // Runs a coroutine to its next yield; a WaitForSeconds sets when it resumes.
