@@ -50,6 +50,7 @@ CivilainBehavior Civilian (string name, string tag, float x, float z) {
   var c = o.AddComponent<CivilainBehavior> ();
   c.thisTransform = o.transform;
   c.helpSoundNear = new AudioClip (name + " help");
+  c.helpSoundFar = new AudioClip (name + " far help");
   c.ThanksSound = new AudioClip (name + " thanks");
   return c;
 }

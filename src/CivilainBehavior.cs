@@ -40,8 +40,8 @@ public class CivilainBehavior : MonoBehaviour {
     if (Player) {
       distancefromPlayer = Vector3.Distance (Player.transform.position, thisTransform.position);
 
-      // Female and Male use different distance bands, 5 to 10 and 10 to 30, but both play
-      // helpSoundNear. isSound keeps the call to one play until the player leaves.
+      // Female calls with helpSoundNear from 5 to 10 units, Male with helpSoundFar from 10 to 30.
+      // isSound keeps the call to one play until the player leaves.
       if (distancefromPlayer <= 10 && distancefromPlayer >= 5 && gameObject.tag == "Female" && !manager.isParked && !isSound) {
         if (PlayerPrefs.GetInt ("Sound") == 1) {
           GetComponent<AudioSource> ().clip = helpSoundNear;
@@ -52,7 +52,7 @@ public class CivilainBehavior : MonoBehaviour {
 
       else if (distancefromPlayer <= 30 && distancefromPlayer >= 10 && gameObject.tag == "Male" && !manager.isParked && !isSound) {
         if (PlayerPrefs.GetInt ("Sound") == 1) {
-          GetComponent<AudioSource> ().clip = helpSoundNear;
+          GetComponent<AudioSource> ().clip = helpSoundFar;
           GetComponent<AudioSource> ().Play ();
           isSound = true;
         }        

@@ -25,6 +25,7 @@ public class GameTests {
     var c = o.AddComponent<CivilainBehavior> ();
     c.thisTransform = o.transform;
     c.helpSoundNear = new AudioClip ("help");
+    c.helpSoundFar = new AudioClip ("far");
     c.ThanksSound = new AudioClip ("thanks");
     return c;
   }
@@ -60,7 +61,7 @@ public class GameTests {
       }
       return $"{Playing (female)?.name} {Playing (male)?.name}";
     }
-    Assert.Equal (" help", Calls (40, 20));
+    Assert.Equal (" far", Calls (40, 20));
     Assert.Equal ("help ", Calls (8, 20));
     Assert.Equal ("help ", Calls (40, 7));
     PlayerPrefs.SetInt ("Sound", 0);
